@@ -1,0 +1,36 @@
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+public class GameTests {
+
+	// Runs the start in a fresh working directory holding those PlayerPrefs, feeds it the commands, and returns what it printed.
+	static string Run (string prefs, params string[] commands) {
+		string dir = Directory.CreateTempSubdirectory ().FullName;
+		File.WriteAllText (Path.Combine (dir, "PlayerPrefs.txt"), prefs);
+		ProcessStartInfo start = new ProcessStartInfo ("dotnet", typeof (GameManger).Assembly.Location) { WorkingDirectory = dir, RedirectStandardInput = true, RedirectStandardOutput = true };
+		using (Process game = Process.Start (start)) {
+			game.StandardInput.Write (string.Join ("\n", commands));
+			game.StandardInput.Close ();
+			return game.StandardOutput.ReadToEnd ();
+		}
+	}
+
+	// The status line printed at start (0) and after each command (1, 2, ...).
+	static string Status (string output, int index) {
+		return output.Split ('\n').Where (l => l.StartsWith ("scoreValue=")).ElementAt (index);
+	}
+
+	[Fact]
+	public void AimFireAndHit () {
+		string output = Run ("", "play", "fire 20", "hit Shoot Enemy", "wait 2");
+		Assert.Contains ("menus=MainMenu ", Status (output, 0));
+		Assert.Contains ("menus=playMenu,pauseButton ", Status (output, 1));
+		Assert.Contains ("hero=busy angle=40", Status (output, 2));
+		Assert.Contains ("EventManager.PostEvent(gunShot, PlaySound)", output);
+		Assert.Contains ("EventManager.PostEvent(boom, PlaySound)", output);
+		Assert.StartsWith ("scoreValue=1 ", Status (output, 3));
+		Assert.Contains ("hero=ready angle=0", Status (output, 4));
+	}
+}
