@@ -11,4 +11,10 @@ public class sc : MonoBehaviour {
 	void Update () {
 		
 	}
+	void OnCollisionEnter2D(Collision2D coll) {
+		if (coll.gameObject.tag=="Shoot") {
+			Destroy (coll.gameObject);
+			GameObject.FindObjectOfType<enemy>().Kill ();
+		}
+	}
 }

@@ -33,4 +33,11 @@ public class GameTests {
 		Assert.StartsWith ("scoreValue=1 ", Status (output, 3));
 		Assert.Contains ("hero=ready angle=0", Status (output, 4));
 	}
+
+	[Fact]
+	public void MissMakesTheEnemyFireBackAndOffersTheContinue () {
+		string output = Run ("", "play", "fire 10", "hit Shoot Offscreen", "wait 1");
+		Assert.Equal (2, output.Split ("PostEvent(gunShot, PlaySound)").Length - 1);
+		Assert.Contains ("timeScale=0.04 menus=playMenu,ContMenu ", Status (output, 4));
+	}
 }
