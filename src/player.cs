@@ -71,6 +71,11 @@ public class player : MonoBehaviour {
 		gameOverMenu.SetActive (true);
 		
 	}
+	void OnCollisionEnter2D(Collision2D coll) {
+		if (coll.gameObject.tag=="enemyShoot") {
+			HeroDies ();
+		}
+	}
 	private bool Fin;
 	float Temp;
 	public void returnAngle(){

@@ -40,4 +40,12 @@ public class GameTests {
 		Assert.Equal (2, output.Split ("PostEvent(gunShot, PlaySound)").Length - 1);
 		Assert.Contains ("timeScale=0.04 menus=playMenu,ContMenu ", Status (output, 4));
 	}
+
+	[Fact]
+	public void EnemyBallKillsTheHero () {
+		string output = Run ("", "GooglePlay SignIn", "play", "fire 10", "hit Shoot Enemy", "wait 2", "fire 10", "hit Shoot Offscreen", "wait 1", "GameMangerOpj notContinue", "hit enemyShoot Player");
+		Assert.Contains ("viewScore=\"Score 1\" HighScore=\"Best 1\" timeScale=1 menus=gameOverMenu hero=gone", Status (output, 10));
+		Assert.Contains ("GooglePlayManager.SubmitScoreById(YOUR_LEADERBOARD_ID, 1)", output);
+		Assert.Contains ("GooglePlayManager.UnlockAchievementById(YOUR_ACHIEVEMENT_ID_2)", output);
+	}
 }
