@@ -11,6 +11,7 @@ public class GooglePlayServece : MonoBehaviour {
 		// Use this for initialization
 		void Start () {
 			DontDestroyOnLoad(this.gameObject);
+			SA_Singleton<AndroidAdMobController>.instance.OnAdInAppRequest += OnInAppRequest;
 			
 		}
 

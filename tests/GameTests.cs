@@ -48,4 +48,11 @@ public class GameTests {
 		Assert.Contains ("GooglePlayManager.SubmitScoreById(YOUR_LEADERBOARD_ID, 1)", output);
 		Assert.Contains ("GooglePlayManager.UnlockAchievementById(YOUR_ACHIEVEMENT_ID_2)", output);
 	}
+
+	[Fact]
+	public void InAppRequestFromAnAdIsAnswered () {
+		string output = Run ("", "AndroidAdMobController InAppRequest coins");
+		Assert.Contains ("AN_PoupsProxy.showMessage(In App Request, In App Request for product Id: coins received)", output);
+		Assert.Contains ("AndroidAdMobController.RecordInAppResolution(RESOLUTION_SUCCESS)", output);
+	}
 }
