@@ -125,7 +125,7 @@ public class GooglePlayServece : MonoBehaviour {
 		}
 		
 		public  void Share(){
-			int BestScore = PlayerPrefs.GetInt("BestScore");
+			int BestScore = PlayerPrefs.GetInt("HighScore");
 			if (PlayerPrefs.GetInt("IsArabic") == 1) {
 				Debug.Log("Ar");
 				AndroidSocialGate.StartShareIntent("السبدير", "جمعت  "+BestScore+" نقطة في لعبة السبيدر \n \n https://play.google.com/store/apps/details?id=com.Telretec.AlSpider", string.Empty);

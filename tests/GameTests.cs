@@ -55,4 +55,12 @@ public class GameTests {
 		Assert.Contains ("AN_PoupsProxy.showMessage(In App Request, In App Request for product Id: coins received)", output);
 		Assert.Contains ("AndroidAdMobController.RecordInAppResolution(RESOLUTION_SUCCESS)", output);
 	}
+
+	[Fact]
+	public void ShareScreenshotIntentAndBestScore () {
+		string output = Run ("", "play", "fire 10", "hit Shoot Enemy", "wait 2", "fire 10", "hit Shoot Offscreen", "wait 1", "GameMangerOpj notContinue", "hit enemyShoot Player", "GameMangerOpj Share", "GameMangerOpj post", "GooglePlay Share");
+		Assert.Contains ("Application.CaptureScreenshot(Score = 1.jpg)", output);
+		Assert.Contains ("com.unity3d.player.UnityPlayer.currentActivity.startActivity(android.content.Intent)", output);
+		Assert.Contains ("My HighScore is 1 in Alspider", output);
+	}
 }
