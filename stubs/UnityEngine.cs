@@ -299,7 +299,7 @@ namespace UnityEngine {
 	// The host holds keys in held; each frame turns their changes into key-down and key-up edges.
 	public static class Input {
 		public static HashSet<KeyCode> held = new HashSet<KeyCode> ();
-		internal static HashSet<KeyCode> last = new HashSet<KeyCode> (), down = last, up = last;
+		internal static HashSet<KeyCode> last = new HashSet<KeyCode> (), down = new HashSet<KeyCode> (), up = new HashSet<KeyCode> ();
 
 		public static bool GetKeyDown (KeyCode key) { return down.Contains (key); }
 		public static bool GetKey (KeyCode key) { return held.Contains (key); }
