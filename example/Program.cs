@@ -149,10 +149,10 @@ public static class Program {
 		GameObject enemyPfb = Body ("enemyBody");
 		GameObject enemyExplosionPfb = Explosion ("enemyExplosion");
 		GameObject Env (string name, float x, float y) {
-			GameObject env = Make (name, "Env", null, x, y, typeof (Move));
-			env.GetComponent<Move> ().MoveSpeed = 20;
-			env.GetComponent<Move> ().hero = hero.gameObject;
-			return env;
+			Move env = Make (name, "Env", null, x, y, typeof (Move)).GetComponent<Move> ();
+			env.MoveSpeed = 20;
+			env.hero = hero.gameObject;
+			return env.gameObject;
 		}
 		GameObject Tower (float x) {
 			GameObject tower = Env ("Tower", x, -3);

@@ -77,8 +77,11 @@ namespace UnityEngine {
 
 		static bool Live (Component c) { return scene.Contains (c.gameObject) && c.gameObject.activeInHierarchy; }
 
-		static List<MonoBehaviour> Behaviours () {
-			return scene.Where (g => g.activeInHierarchy).SelectMany (g => g.components).OfType<MonoBehaviour> ().ToList ();
+		static List<MonoBehaviour> Behaviours () { return Active ().OfType<MonoBehaviour> ().ToList (); }
+
+		// The components of the active scene objects.
+		internal static IEnumerable<Component> Active () {
+			return scene.Where (g => g.activeInHierarchy).SelectMany (g => g.components);
 		}
 	}
 
@@ -134,7 +137,7 @@ namespace UnityEngine {
 		}
 
 		public static T FindObjectOfType<T> () {
-			return Host.scene.Where (g => g.activeInHierarchy).SelectMany (g => g.components).OfType<T> ().FirstOrDefault ();
+			return Host.Active ().OfType<T> ().FirstOrDefault ();
 		}
 	}
 
