@@ -90,7 +90,7 @@ public class GameManger : MonoBehaviour {
 		}
 	}
 	public void playAchivmentsCheck(){
-
+		if (!GooglePlay.Logedin) return;
 		if ( PlayerPrefs.GetInt ("firstKill") != 1) {
 			GooglePlay.UnlockAchievement (1);
 			PlayerPrefs.SetInt ("firstKill", 1);
@@ -127,7 +127,7 @@ public class GameManger : MonoBehaviour {
 		}
 		HighScore.text = "Best " + PlayerPrefs.GetInt ("HighScore").ToString ();
 		viewScore.text = "Score " + Score;
-		if (PlayerPrefs.GetInt ("FirstDeath") != 1) {
+		if (GooglePlay.Logedin && PlayerPrefs.GetInt ("FirstDeath") != 1) {
 			GooglePlay.UnlockAchievement (2);
 			PlayerPrefs.SetInt ("FirstDeath", 1);
 			
@@ -153,11 +153,11 @@ public class GameManger : MonoBehaviour {
 		Time.timeScale = 1;
 	}
 	public void ContinuePlaying(){
-		if (PlayerPrefs.GetInt ("continue") != 1) {
+		if (GooglePlay.Logedin && PlayerPrefs.GetInt ("continue") != 1) {
 			GooglePlay.UnlockAchievement (3);
 			PlayerPrefs.SetInt ("continue", 1);			
 		}
-		if ( NumofCont == 2 && PlayerPrefs.GetInt ("continue2") != 1) {
+		if ( NumofCont == 2 && GooglePlay.Logedin && PlayerPrefs.GetInt ("continue2") != 1) {
 			GooglePlay.UnlockAchievement (4);
 			PlayerPrefs.SetInt ("continue2", 1);			
 		}

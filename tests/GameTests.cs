@@ -51,7 +51,7 @@ public class GameTests {
 	[Fact]
 	public void KillAchievementRules () {
 		string output = Run ("", new[] { "play", Kill, "GooglePlay SignIn" }.Concat (Enumerable.Repeat (Kill, 19)).ToArray ());
-		Assert.DoesNotContain ("YOUR_ACHIEVEMENT_ID_1", output);
+		Assert.Equal (1, Count (output, "UnlockAchievementById(YOUR_ACHIEVEMENT_ID_1)"));
 		Assert.Equal (1, Count (output, "UnlockAchievementById(YOUR_ACHIEVEMENT_ID_5)"));
 		Assert.True (output.IndexOf ("YOUR_ACHIEVEMENT_ID_5") > output.LastIndexOf ("scoreValue=19 "));
 	}
@@ -77,6 +77,13 @@ public class GameTests {
 		Assert.Contains ("UnlockAchievementById(YOUR_ACHIEVEMENT_ID_4)", output);
 		Assert.Equal (2, Count (output, "Continue??"));
 		Assert.Contains ("timeScale=1 menus=playMenu ", Status (output, 13));
+	}
+
+	[Fact]
+	public void ContinueAndDeathWhileSignedOutAreUnlockedAfterSignIn () {
+		string output = Run ("", "play", Miss, "GameMangerOpj ContinuePlaying", Miss, Death, "GooglePlay SignIn", "GameMangerOpj palyAgain", Miss, "GameMangerOpj ContinuePlaying", Miss, Death);
+		Assert.Equal (1, Count (output, "UnlockAchievementById(YOUR_ACHIEVEMENT_ID_3)"));
+		Assert.Equal (1, Count (output, "UnlockAchievementById(YOUR_ACHIEVEMENT_ID_2)"));
 	}
 
 	[Fact]
