@@ -337,6 +337,7 @@ namespace UnityEngine {
 	public static class Application {
 		public static Dictionary<int, Action> levels = new Dictionary<int, Action> ();
 		public static bool hasQuit;
+		public static string persistentDataPath = Directory.GetCurrentDirectory ();
 
 		public static void OpenURL (string url) { Debug.Log ("Application.OpenURL(" + url + ")"); }
 

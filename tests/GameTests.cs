@@ -142,6 +142,7 @@ public class GameTests {
 	public void ShareScreenshotIntentAndBestScore () {
 		string output = Run ("", "play", Kill, Miss, Death, "GameMangerOpj Share", "GameMangerOpj post", "GooglePlay Share");
 		Assert.Contains ("Application.CaptureScreenshot(Score = 1.jpg)", output);
+		Assert.Matches ("android.net.Uri.parse\\(file:///.+/Score = 1\\.jpg\\)", output);
 		Assert.Contains ("com.unity3d.player.UnityPlayer.currentActivity.startActivity(android.content.Intent)", output);
 		Assert.Contains ("My HighScore is 1 in Alspider", output);
 	}
