@@ -31,17 +31,17 @@ public class enemy : MonoBehaviour {
 			GameMangerScript.NewEnemy ();
 			IsDead = true;
 			Destroy (this.gameObject, 0);
-			GameObject HeroClone = Instantiate(EnemyPfb, this.gameObject.transform.position, this.gameObject.transform.rotation)as GameObject ;
-			EnemyDieRB = HeroClone.GetComponent<Rigidbody2D>();
-			Rigidbody2D[] HeroY = HeroClone.GetComponentsInChildren<Rigidbody2D> ();
-			foreach (Rigidbody2D Limb in HeroY) {
+			GameObject EnemyClone = Instantiate(EnemyPfb, this.gameObject.transform.position, this.gameObject.transform.rotation)as GameObject ;
+			EnemyDieRB = EnemyClone.GetComponent<Rigidbody2D>();
+			Rigidbody2D[] Limbs = EnemyClone.GetComponentsInChildren<Rigidbody2D> ();
+			foreach (Rigidbody2D Limb in Limbs) {
 				Limb.AddForce (new Vector2 (Random.Range(0,1f), Random.Range(-1,1f)) * Random.Range (7f, 12f), ForceMode2D.Impulse);
 				Limb.AddTorque (Random.Range (-200f, 200f));		
 			}
-			Destroy (HeroClone, 0.75f);
-			GameObject HeroExplosionClone = Instantiate(EnemyExplosionPfb, this.gameObject.transform.position, this.gameObject.transform.rotation)as GameObject ;
-			HeroExplosionClone.SetActive (true);
-			Destroy (HeroExplosionClone, 2);
+			Destroy (EnemyClone, 0.75f);
+			GameObject EnemyExplosionClone = Instantiate(EnemyExplosionPfb, this.gameObject.transform.position, this.gameObject.transform.rotation)as GameObject ;
+			EnemyExplosionClone.SetActive (true);
+			Destroy (EnemyExplosionClone, 2);
 		}
 	}
 	public void Kill(){

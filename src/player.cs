@@ -58,8 +58,8 @@ public class player : MonoBehaviour {
 		 
 		HeroClone = Instantiate(heroPfb, this.gameObject.transform.position, this.gameObject.transform.rotation)as GameObject ;
 		
-		Rigidbody2D[] HeroY = HeroClone.GetComponentsInChildren<Rigidbody2D> ();
-		foreach (Rigidbody2D Limb in HeroY) {
+		Rigidbody2D[] Limbs = HeroClone.GetComponentsInChildren<Rigidbody2D> ();
+		foreach (Rigidbody2D Limb in Limbs) {
 			Limb.AddForce (new Vector2 (Random.Range(-0.25f,0), Random.Range(-1,1f)) * Random.Range (7f, 12f), ForceMode2D.Impulse);
 			Limb.AddTorque (Random.Range (-200f, 200f));		
 		}
