@@ -80,8 +80,8 @@ public class GameManger : MonoBehaviour {
 		playAchivmentsCheck ();
 		StartCoroutine (Wait ());
 		
-		GameObject Ground = Instantiate(GroundPfb, new Vector3(17.77f,-3.69f,0), transform.rotation) as GameObject ;	
-		GameObject Tower = Instantiate(TowerPfb, new Vector3(Random.Range(-5.5f, 1f)+22.77f,Random.Range(-6.6f, 2.85f),0), transform.rotation) as GameObject ;
+		Instantiate(GroundPfb, new Vector3(17.77f,-3.69f,0), transform.rotation);	
+		Instantiate(TowerPfb, new Vector3(Random.Range(-5.5f, 1f)+22.77f,Random.Range(-6.6f, 2.85f),0), transform.rotation);
 		GameObject[] MoveALl = GameObject.FindGameObjectsWithTag("Env");
 		foreach (GameObject all in MoveALl)
 		{
@@ -163,14 +163,14 @@ public class GameManger : MonoBehaviour {
 		}
 		
 		print ("Watch Video to continue");
-		GameObject weapon = GameObject. FindGameObjectWithTag ("enemyShoot");
-		print (weapon);
+		GameObject enemyBall = GameObject. FindGameObjectWithTag ("enemyShoot");
+		print (enemyBall);
 		Time.timeScale = 1;
-		GameObject HeroClone = Instantiate(voidExplosionPfb, weapon.transform.position, weapon.transform.rotation)as GameObject ;
-		HeroClone.SetActive (true);
-		Destroy (weapon);
+		GameObject VoidExplosionClone = Instantiate(voidExplosionPfb, enemyBall.transform.position, enemyBall.transform.rotation)as GameObject ;
+		VoidExplosionClone.SetActive (true);
+		Destroy (enemyBall);
 			EventManager.Instance.PostEvent("missBoom", EventAction.PlaySound);
-		Destroy (HeroClone, 2);
+		Destroy (VoidExplosionClone, 2);
 		GameObject Hero = GameObject. FindGameObjectWithTag ("Player");
 		player HeroPla = Hero.GetComponent<player>();
 		HeroPla.GetReady ();
