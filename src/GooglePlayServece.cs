@@ -141,7 +141,7 @@ public class GooglePlayServece : MonoBehaviour {
 			SA_Singleton<AndroidNotificationManager>.instance.CancelAllLocalNotifications();
 		}
          public void LocalNotification(int Hours, string Messege){
-			int notId = SA_Singleton<AndroidNotificationManager>.instance.ScheduleLocalNotification("Clash of Cannons", Messege, Hours * 3600 );
+			SA_Singleton<AndroidNotificationManager>.instance.ScheduleLocalNotification("Clash of Cannons", Messege, Hours * 3600 );
 		}
 		private void OnInAppRequest(string productId) {
 			AN_PoupsProxy.showMessage("In App Request", "In App Request for product Id: " + productId + " received");
