@@ -4,7 +4,7 @@ using Fabric;
 
 public class Weapon : MonoBehaviour {
 
-		private Vector3 palyerPos;
+		private Vector3 playerPos;
 	private float weaponAngle;
 	private Vector3 targetDir;
 	private BoxCollider2D ballCollider ;	
@@ -29,10 +29,10 @@ public class Weapon : MonoBehaviour {
 
 	void FixedUpdate(){
 		if (GameObject.FindGameObjectWithTag ("Player") != null) {
-			palyerPos = GameObject.FindGameObjectWithTag ("Player").transform.position;
-			targetDir = palyerPos - gameObject.transform.position;
-			Vector3 v3VectorToTarget=new Vector3 (-1, 0, 0);
-			weaponAngle = Vector3.Angle (targetDir, v3VectorToTarget);
+			playerPos = GameObject.FindGameObjectWithTag ("Player").transform.position;
+			targetDir = playerPos - gameObject.transform.position;
+			Vector3 leftDir=new Vector3 (-1, 0, 0);
+			weaponAngle = Vector3.Angle (targetDir, leftDir);
 			gameObject.transform.eulerAngles = new Vector3(0, 0, weaponAngle);	
 		}
 		
