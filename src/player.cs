@@ -77,7 +77,7 @@ public class player : MonoBehaviour {
 		}
 	}
 	private bool Fin;
-	float Temp;
+	float returnProgress;
 	public void returnAngle(){
 	StartCoroutine(Wait());
 
@@ -124,7 +124,7 @@ public class player : MonoBehaviour {
 			{
 				EventManager.Instance.PostEvent("gunShot", EventAction.PlaySound);
 					EventManager.Instance.PostEvent("whistle", EventAction.PlaySound);
-				Temp =0;
+				returnProgress =0;
 				shootDirect.x = Mathf.Abs(Mathf.Cos(Mathf.PI * shootAngle / 180f));
 				shootDirect.y = Mathf.Abs(Mathf.Sin(Mathf.PI * shootAngle / 180f));
 				GameObject CannonBallClone = Instantiate(cannonBallPfb, cannonBall.transform.position, cannonBall.transform.rotation)as GameObject ;
@@ -141,9 +141,9 @@ public class player : MonoBehaviour {
 			
 		}
 		if (Fin ) {
-			Temp += 0.05f ;
+			returnProgress += 0.05f ;
 			if (weapon.transform.eulerAngles.z != 0) {
-				weapon.transform.eulerAngles = new Vector3 (0, 0, Mathf.Lerp (weaponAngle.z, 0 , Temp));	
+				weapon.transform.eulerAngles = new Vector3 (0, 0, Mathf.Lerp (weaponAngle.z, 0 , returnProgress));	
 				
 			}
 			else{
