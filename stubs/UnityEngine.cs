@@ -28,7 +28,7 @@ namespace UnityEngine {
 			Input.last = new HashSet<KeyCode> (Input.held);
 			List<MonoBehaviour> fresh = Behaviours ().Where (b => !b.started).ToList ();
 			fresh.ForEach (b => b.started = true);
-			Time.deltaTime = 0.02f * Time.timeScale;
+			Time.deltaTime = Time.fixedDeltaTime * Time.timeScale;
 			foreach (string message in new[] { "Awake", "Start", "FixedUpdate", "Update" }) {
 				foreach (MonoBehaviour b in message.EndsWith ("Update") ? Behaviours ().Where (b => b.started) : fresh) {
 					if (Live (b)) Call (b, message);
@@ -437,7 +437,8 @@ namespace UnityEngine {
 			Debug.Log (className + "." + methodName + "(" + string.Join (", ", args) + ")");
 			string name = className + "." + methodName;
 			return (T)(typeof (T) == typeof (string) ? (object)name : new AndroidJavaObject (name));
-		}	}
+		}
+	}
 
 	public class AndroidJavaClass : AndroidJavaObject {
 		public AndroidJavaClass (string className) : base (className) { }
